@@ -6,6 +6,22 @@ using System.Windows.Forms;
 
 namespace ReitaisaiCheckTool
 {
+    public class CheckEventArgs : EventArgs
+    {
+        public int ID { get; set; }
+    }
+
+    public class UncheckEventArgs : EventArgs
+    {
+        public int ID { get; set; }
+    }
+
+    public class MemoChangedEventArg : EventArgs
+    {
+        public int ID { get; set; }
+        public string Memo { get; set; }
+    }
+
     public partial class CheckToolTabControl : UserControl
     {
         public delegate void CheckEventHandler(object sender, CheckEventArgs e);

@@ -4,6 +4,34 @@ using System.Windows.Forms;
 
 namespace ReitaisaiCheckTool
 {
+    public class Circle
+    {
+        int space_id;
+        string name;
+        string pen_name;
+        string url;
+
+        public Circle(int space_id, string name, string pen_name, string url)
+        {
+            this.space_id = space_id;
+            this.name = name;
+            this.pen_name = pen_name;
+            this.url = url;
+        }
+
+        /// <summary>
+        /// The space id is the space's row in the space list.
+        /// </summary>
+        public Space Space(SpaceList space_list)
+        {
+            return space_list.GetSpaceById(space_id);
+        }
+
+        public string Name { get { return name; } }
+        public string PenName { get { return pen_name; } }
+        public string Url { get { return url; } }
+    }
+
     /// <summary>
     /// Circles are kept in file order. A circle's id is its zero-based row, which checklist files
     /// use as the key.
