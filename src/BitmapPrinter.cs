@@ -67,7 +67,9 @@ namespace ReitaisaiCheckTool
             var widthes = MeasureCheckListColumnWidthes(graph, font);
             var total = widthes.Sum();
             var height = MeasureCheckListHeight(graph, font);
-            return PrintCheckList(new Rectangle(0, 0, (int)Math.Ceiling(total), (int)Math.Ceiling(height)), font);
+            // One extra pixel keeps the right border of the table inside the image, as
+            // MeasureCheckListHeight does for the bottom one.
+            return PrintCheckList(new Rectangle(0, 0, (int)Math.Ceiling(total) + 1, (int)Math.Ceiling(height)), font);
         }
 
         /// <summary>
