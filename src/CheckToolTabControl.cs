@@ -70,6 +70,10 @@ namespace ReitaisaiCheckTool
         {
             InitializeComponent();
 
+            // Mono sizes a ToolStripTextBox to its text, which leaves the empty search box no
+            // width to click into. The minimum keeps the designer's size.
+            this.SearchCircleStripTextBox1.TextBox.MinimumSize = this.SearchCircleStripTextBox1.Size;
+
             // Layout is suspended so the map control is docked in a single layout pass.
             this.map_tab1.SuspendLayout();
 

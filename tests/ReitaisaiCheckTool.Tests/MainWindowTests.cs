@@ -88,6 +88,7 @@ namespace ReitaisaiCheckTool.Tests
                 Click(view, "bindingNavigatorMoveLastItem");
                 Assert.Equal("雪うさぎ", dgv.CurrentRow.Cells["name"].Value);
 
+                Assert.Equal(100, search.TextBox.Width);
                 search.Text = "星屑";
                 Assert.Equal(1, dgv.Rows.Count);
                 search.Text = "伊藤";
