@@ -28,14 +28,14 @@ namespace ReitaisaiCheckTool
             // 
             // color_table
             // 
-            this.color_table.AutoScroll = true;
+            this.color_table.AutoSize = true;
             this.color_table.ColumnCount = 3;
             this.color_table.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.color_table.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.color_table.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.color_table.Controls.Add(this.display_color_label, 1, 0);
             this.color_table.Controls.Add(this.print_color_label, 2, 0);
-            this.color_table.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.color_table.Dock = System.Windows.Forms.DockStyle.Top;
             this.color_table.Location = new System.Drawing.Point(0, 0);
             this.color_table.Name = "color_table";
             this.color_table.Padding = new System.Windows.Forms.Padding(9);

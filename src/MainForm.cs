@@ -421,7 +421,15 @@ namespace ReitaisaiCheckTool
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 string file_path = openFileDialog1.FileName;
-                LoadCheckListFromFile(file_path);
+                // A file that is not a checklist leaves the current one as it was.
+                try
+                {
+                    LoadCheckListFromFile(file_path);
+                }
+                catch (Exception)
+                {
+                    MessageBox.Show("ファイルの読み込みに失敗しました。", "ファイルの読み込みに失敗しました。", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
@@ -521,6 +529,8 @@ namespace ReitaisaiCheckTool
                 return;
             }
 
+            // The new list has no file yet, so saving it asks for one.
+            checklist_file_path = null;
             LoadCheckList(new CheckList());
         }
 

@@ -261,6 +261,7 @@ namespace ReitaisaiCheckTool.Tests
                 Click(form, "NewChecklistToolStripMenuItem");
                 Assert.Equal(0, Table(form, "check_list_table").Rows.Count);
                 Assert.Equal(DBNull.Value, Table(form, "circle_list_table").Rows[0]["color"]);
+                Assert.Null(Ui.Get<string>(form, "checklist_file_path"));
 
                 Ui.AnswerFile(file_path);
                 Click(form, "OpenChecklistToolStripMenuItem");
@@ -289,9 +290,14 @@ namespace ReitaisaiCheckTool.Tests
             using (var form = Ui.Start())
             {
                 Check(form, 0, 1);
-                Ui.AnswerMessage(DialogResult.No);
-                Ui.AnswerFile(Path.Combine(Application.StartupPath, "data", "circle-list.csv"));
-                Assert.ThrowsAny<Exception>(() => Click(form, "OpenChecklistToolStripMenuItem"));
+                // いいえ to the save prompt, then the error message once the file is refused.
+                Ui.Answer("MessageBoxForm", prompt =>
+                {
+                    prompt.DialogResult = DialogResult.No;
+                    Ui.AnswerFile(Path.Combine(Application.StartupPath, "data", "circle-list.csv"));
+                    Ui.AnswerMessage(DialogResult.OK);
+                });
+                Click(form, "OpenChecklistToolStripMenuItem");
                 Assert.Equal(1, Table(form, "check_list_table").Rows.Count);
                 Assert.Null(Ui.Get<string>(form, "checklist_file_path"));
             }
