@@ -331,8 +331,6 @@ namespace ReitaisaiCheckTool
                 return;
             }
             SaveCheckListToFile(checklist_file_path);
-
-            checklist_is_dirty = false;
         }
 
         private void SaveCheckListToFile(string file_path)

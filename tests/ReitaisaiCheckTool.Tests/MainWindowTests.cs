@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -281,6 +282,20 @@ namespace ReitaisaiCheckTool.Tests
                 Click(form, "SaveAsToolStripMenuItem");
                 Assert.Equal(File.ReadAllText(file_path), File.ReadAllText(copy_path));
                 Assert.Equal(copy_path, Ui.Get<string>(form, "checklist_file_path"));
+            }
+        }
+
+        [Fact]
+        public void AFailedSaveKeepsTheListMarkedChanged()
+        {
+            using (var form = Ui.Start())
+            {
+                Check(form, 0, 1);
+                // A folder cannot be written as a file.
+                typeof(MainForm).GetField("checklist_file_path", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, Path.GetTempPath());
+                Ui.AnswerMessage(DialogResult.OK);
+                Click(form, "SaveChecklistToolStripMenuItem");
+                Assert.True(Ui.Get<bool>(form, "checklist_is_dirty"));
             }
         }
 
