@@ -51,6 +51,8 @@ namespace ReitaisaiCheckTool
 
             var graph = Graphics.FromImage(res);
             graph.DrawImage(img, new Rectangle(0, 0, (int)(r * img.Width), (int)(r * img.Height)));
+            graph.Dispose();
+            img.Dispose();
 
             return res;
         }
@@ -67,6 +69,8 @@ namespace ReitaisaiCheckTool
             var widthes = MeasureCheckListColumnWidthes(graph, font);
             var total = widthes.Sum();
             var height = MeasureCheckListHeight(graph, font);
+            graph.Dispose();
+            dummy.Dispose();
             // One extra pixel keeps the right border of the table inside the image, as
             // MeasureCheckListHeight does for the bottom one.
             return PrintCheckList(new Rectangle(0, 0, (int)Math.Ceiling(total) + 1, (int)Math.Ceiling(height)), font);
@@ -117,7 +121,10 @@ namespace ReitaisaiCheckTool
                     {
                         // ColorIndex is read with .Value, so every checked node must have a colour
                         // set.
-                        graph.FillRectangle(new SolidBrush(check_list.Colors[node.ColorIndex.Value].PrintColor), (float)x, (float)y, (float)widthes[i], (float)th);
+                        using (var brush = new SolidBrush(check_list.Colors[node.ColorIndex.Value].PrintColor))
+                        {
+                            graph.FillRectangle(brush, (float)x, (float)y, (float)widthes[i], (float)th);
+                        }
                     }
                     else
                     {
@@ -129,6 +136,7 @@ namespace ReitaisaiCheckTool
                 }
                 y += th;
             });
+            graph.Dispose();
 
             return res;
         }
@@ -169,8 +177,8 @@ namespace ReitaisaiCheckTool
                 y += th;
             });
             // One extra pixel keeps the bottom border of the last row inside the image. An empty
-            // list gives height 0.
-            y += (y > 0) ? 1 : 0;
+            // list gives height 1, as a bitmap cannot be 0 pixels high.
+            y += 1;
             return y;
         }
     }

@@ -138,7 +138,7 @@ namespace ReitaisaiCheckTool
         {
             string[] array = reader.ReadLine();
             // The header line holds the colour count alone.
-            if (array.Length != 1)
+            if (array == null || array.Length != 1)
                 throw new InvalidCheckListFileException();
 
             Color[] colors = new Color[int.Parse(array[0])];
@@ -146,7 +146,7 @@ namespace ReitaisaiCheckTool
             for (int i=0; i<colors.Length; i++)
             {
                 array = reader.ReadLine();
-                if (array.Length != 2)
+                if (array == null || array.Length != 2)
                     throw new InvalidCheckListFileException();
 
                 colors[i] = new Color();

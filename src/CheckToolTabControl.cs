@@ -155,11 +155,14 @@ namespace ReitaisaiCheckTool
                 paint_parts &= ~(DataGridViewPaintParts.Background);
                 e.Paint(e.CellBounds, paint_parts);
 
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(this.colors[check_color.Value].DisplayColor),
-                    e.CellBounds.Left,
-                    e.CellBounds.Top,
-                    e.CellBounds.Width / 2,
-                    e.CellBounds.Height);
+                using (var brush = new System.Drawing.SolidBrush(this.colors[check_color.Value].DisplayColor))
+                {
+                    e.Graphics.FillRectangle(brush,
+                        e.CellBounds.Left,
+                        e.CellBounds.Top,
+                        e.CellBounds.Width / 2,
+                        e.CellBounds.Height);
+                }
 
                 // Without this, the grid would paint the cell again over the swatch.
                 e.Handled = true;
@@ -192,19 +195,21 @@ namespace ReitaisaiCheckTool
             {
                 var view = this.check_list_dgv1.Rows[e.RowIndex].DataBoundItem as DataRowView;
 
-                var dialog = new EditMemoDialog();
-                // If the dialog is cancelled, no event is raised and the memo is left unchanged.
-                dialog.Memo = view["memo"] as string;
-                if (dialog.ShowDialog() != DialogResult.OK) return;
+                using (var dialog = new EditMemoDialog())
+                {
+                    // If the dialog is cancelled, no event is raised and the memo is left unchanged.
+                    dialog.Memo = view["memo"] as string;
+                    if (dialog.ShowDialog() != DialogResult.OK) return;
 
-                var id = view["circle_id"] as int?;
-                if (id == null) return;
+                    var id = view["circle_id"] as int?;
+                    if (id == null) return;
 
-                var err = new MemoChangedEventArg();
-                err.ID = id.Value;
-                err.Memo = dialog.Memo;
+                    var err = new MemoChangedEventArg();
+                    err.ID = id.Value;
+                    err.Memo = dialog.Memo;
 
-                OnMemoChanged(err);
+                    OnMemoChanged(err);
+                }
             }
         }
 
@@ -341,18 +346,20 @@ namespace ReitaisaiCheckTool
 
             var view = this.check_list_dgv1.CurrentRow.DataBoundItem as DataRowView;
 
-            var dialog = new EditMemoDialog();
-            dialog.Memo = view["memo"] as string;
-            if (dialog.ShowDialog() != DialogResult.OK) return;
+            using (var dialog = new EditMemoDialog())
+            {
+                dialog.Memo = view["memo"] as string;
+                if (dialog.ShowDialog() != DialogResult.OK) return;
 
-            var id = view["circle_id"] as int?;
-            if (id == null) return;
+                var id = view["circle_id"] as int?;
+                if (id == null) return;
 
-            var err = new MemoChangedEventArg();
-            err.ID = id.Value;
-            err.Memo = dialog.Memo;
+                var err = new MemoChangedEventArg();
+                err.ID = id.Value;
+                err.Memo = dialog.Memo;
 
-            OnMemoChanged(err);
+                OnMemoChanged(err);
+            }
         }
         /// <summary>
         /// Escapes text for a DataView LIKE pattern. *, %, [ and ] are wrapped in brackets so they

@@ -168,9 +168,12 @@ namespace ReitaisaiCheckTool
                 // left edge.
                 int rectangle_width = e.Bounds.Height * 8 / 10;
                 int rectangle_margin = (e.Bounds.Height - rectangle_width) / 2;
-                e.Graphics.FillRectangle(
-                    new SolidBrush(color),
-                    e.Bounds.Left + rectangle_margin, e.Bounds.Top + rectangle_margin, rectangle_width, rectangle_width);
+                using (var brush = new SolidBrush(color))
+                {
+                    e.Graphics.FillRectangle(
+                        brush,
+                        e.Bounds.Left + rectangle_margin, e.Bounds.Top + rectangle_margin, rectangle_width, rectangle_width);
+                }
                 e.Graphics.DrawString(
                     color_combo_box.Items[e.Index].ToString(), e.Font, Brushes.Black,
                     e.Bounds.Left + rectangle_width + 2 * rectangle_margin, e.Bounds.Top);
@@ -353,7 +356,7 @@ namespace ReitaisaiCheckTool
         /// <summary>
         /// 変更されていれば保存する。
         /// </summary>
-        /// <returns>処理の成否。保存を促す画面でユーザがキャンセルしない限り成功。</returns>
+        /// <returns>処理の成否。保存を促す画面でユーザがキャンセルするか、保存しなかったときは失敗。</returns>
         private bool SaveIfDirty()
         {
             if (checklist_is_dirty)
@@ -368,6 +371,11 @@ namespace ReitaisaiCheckTool
                     else
                     {
                         SaveCheckListAs();
+                    }
+                    // A failed or cancelled save leaves the checklist marked as changed.
+                    if (checklist_is_dirty)
+                    {
+                        return false;
                     }
                 }
                 else if (answer == DialogResult.Cancel)
@@ -583,6 +591,8 @@ namespace ReitaisaiCheckTool
                             dialog.OutputFilePrefix + "checklist.png");
 
                         image.Save(file_path);
+                        image.Dispose();
+                        font.Dispose();
                         break;
                     case OutputImageDialog.OutputFormats.Map:
                         map.ForEach((int map_id) =>
@@ -597,6 +607,7 @@ namespace ReitaisaiCheckTool
                                 dialog.OutputFilePrefix + map_id + ".png");
 
                             map_image.Save(map_file_path);
+                            map_image.Dispose();
                         });
                         break;
                 }

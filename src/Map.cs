@@ -149,12 +149,10 @@ namespace ReitaisaiCheckTool
                             // ColorIndex must have a value for every node on this map.
                             var color = check_list.Colors[node.ColorIndex.Value];
 
-                            graph.FillRectangle(
-                                new SolidBrush(
-                                    use_print_color ? color.PrintColor : color.DisplayColor
-                                ),
-                                space.Rect
-                            );
+                            using (var brush = new SolidBrush(use_print_color ? color.PrintColor : color.DisplayColor))
+                            {
+                                graph.FillRectangle(brush, space.Rect);
+                            }
                         }
                     });
                 }

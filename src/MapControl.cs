@@ -113,6 +113,9 @@ namespace ReitaisaiCheckTool
             string tip_text = "";
             string tip_title = "";
 
+            // Before LoadMap there is no map, and so no circle to show.
+            if (map == null) return;
+
             var circle_list = map.GetCirclesAt(x, y, map_id);
             // Overlapping circles all go into one tooltip. Their titles are joined with no
             // separator.

@@ -141,6 +141,11 @@ namespace ReitaisaiCheckTool.Tests
             Directory.CreateDirectory(folder);
             using (var form = Ui.Start())
             {
+                // An empty checklist still gives an image.
+                AnswerImage(folder, "e_", false, true);
+                MainWindowTests.Click(form, "OutputAsImageIToolStripMenuItem");
+                Assert.True(File.Exists(Path.Combine(folder, "e_checklist.png")));
+
                 MainWindowTests.Check(form, 0, 1);
                 MainWindowTests.Check(form, 2, 3);
                 MainWindowTests.Check(form, 3, 5);
@@ -148,7 +153,7 @@ namespace ReitaisaiCheckTool.Tests
 
                 AnswerImage(folder, "r_", false, false);
                 MainWindowTests.Click(form, "OutputAsImageIToolStripMenuItem");
-                Assert.Empty(Directory.GetFiles(folder));
+                Assert.Single(Directory.GetFiles(folder));
 
                 AnswerImage(folder, "r_", false, true);
                 MainWindowTests.Click(form, "OutputAsImageIToolStripMenuItem");

@@ -286,15 +286,33 @@ namespace ReitaisaiCheckTool.Tests
         }
 
         [Fact]
-        public void AFailedSaveKeepsTheListMarkedChanged()
+        public void AFailedOrCancelledSaveKeepsTheListMarkedChanged()
         {
             using (var form = Ui.Start())
             {
                 Check(form, 0, 1);
                 // A folder cannot be written as a file.
-                typeof(MainForm).GetField("checklist_file_path", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, Path.GetTempPath());
+                var path_field = typeof(MainForm).GetField("checklist_file_path", BindingFlags.NonPublic | BindingFlags.Instance);
+                path_field.SetValue(form, Path.GetTempPath());
                 Ui.AnswerMessage(DialogResult.OK);
                 Click(form, "SaveChecklistToolStripMenuItem");
+                Assert.True(Ui.Get<bool>(form, "checklist_is_dirty"));
+
+                // はい to the save prompt of New, then the save fails: the list stays.
+                Ui.Answer("MessageBoxForm", prompt =>
+                {
+                    prompt.DialogResult = DialogResult.Yes;
+                    Ui.AnswerMessage(DialogResult.OK);
+                });
+                Click(form, "NewChecklistToolStripMenuItem");
+                Assert.Equal(1, Table(form, "check_list_table").Rows.Count);
+
+                // はい, then キャンセル in the save dialog: the list stays too.
+                path_field.SetValue(form, null);
+                Ui.AnswerMessage(DialogResult.Yes);
+                Ui.Answer("DialogForm", dialog => dialog.DialogResult = DialogResult.Cancel);
+                Click(form, "NewChecklistToolStripMenuItem");
+                Assert.Equal(1, Table(form, "check_list_table").Rows.Count);
                 Assert.True(Ui.Get<bool>(form, "checklist_is_dirty"));
             }
         }
