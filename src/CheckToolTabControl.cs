@@ -128,10 +128,10 @@ namespace ReitaisaiCheckTool
             var id = view["circle_id"] as int?;
             if (id == null) return;
 
-            var err = new CheckEventArgs();
-            err.ID = id.Value;
+            var args = new CheckEventArgs();
+            args.ID = id.Value;
 
-            OnChecked(err);
+            OnChecked(args);
         }
 
         /// <summary>
@@ -186,10 +186,10 @@ namespace ReitaisaiCheckTool
                 var id = view["circle_id"] as int?;
                 if (id == null) return;
 
-                var err = new CheckEventArgs();
-                err.ID = id.Value;
+                var args = new CheckEventArgs();
+                args.ID = id.Value;
 
-                OnChecked(err);
+                OnChecked(args);
             }
             else if (e.ColumnIndex == this.check_list_dgv1.Columns["memo"].Index && e.RowIndex >= 0)
             {
@@ -204,11 +204,11 @@ namespace ReitaisaiCheckTool
                     var id = view["circle_id"] as int?;
                     if (id == null) return;
 
-                    var err = new MemoChangedEventArg();
-                    err.ID = id.Value;
-                    err.Memo = dialog.Memo;
+                    var args = new MemoChangedEventArg();
+                    args.ID = id.Value;
+                    args.Memo = dialog.Memo;
 
-                    OnMemoChanged(err);
+                    OnMemoChanged(args);
                 }
             }
         }
@@ -223,9 +223,9 @@ namespace ReitaisaiCheckTool
 
         private void OpenLinkUrlFor(DataGridViewCellEventArgs e, DataGridView dgv)
         {
-            var urlCol = dgv.Rows[e.RowIndex].DataBoundItem as DataRowView;
+            var view = dgv.Rows[e.RowIndex].DataBoundItem as DataRowView;
 
-            var url = urlCol["url"] as string;
+            var url = view["url"] as string;
 
             if (url != null && url != "")
             {
@@ -242,11 +242,11 @@ namespace ReitaisaiCheckTool
 
         private void SearchByGoogle(DataGridViewCellEventArgs e, DataGridView dgv)
         {
-            var handleCol = dgv.Rows[e.RowIndex].DataBoundItem as DataRowView;
+            var view = dgv.Rows[e.RowIndex].DataBoundItem as DataRowView;
 
             // Name and pen name are joined with a space, then URL-encoded, so "A B" is sent as
             // "A+B".
-            var handle = handleCol["name"].ToString() + " " + handleCol["pen_name"].ToString();
+            var handle = view["name"].ToString() + " " + view["pen_name"].ToString();
 
             if (handle != null && handle != "")
             {
@@ -311,17 +311,17 @@ namespace ReitaisaiCheckTool
 
             if (should_uncheck)
             {
-                var err = new UncheckEventArgs();
-                err.ID = id.Value;
+                var args = new UncheckEventArgs();
+                args.ID = id.Value;
 
-                OnUnchecked(err);
+                OnUnchecked(args);
             }
             else
             {
-                var err = new CheckEventArgs();
-                err.ID = id.Value;
+                var args = new CheckEventArgs();
+                args.ID = id.Value;
 
-                OnChecked(err);
+                OnChecked(args);
             }
         }
 
@@ -334,10 +334,10 @@ namespace ReitaisaiCheckTool
             var id = view["circle_id"] as int?;
             if (id == null) return;
 
-            var err = new UncheckEventArgs();
-            err.ID = id.Value;
+            var args = new UncheckEventArgs();
+            args.ID = id.Value;
 
-            OnUnchecked(err);
+            OnUnchecked(args);
         }
 
         private void EditMemoToolStripMenuItem_Click(object sender, EventArgs e)
@@ -354,11 +354,11 @@ namespace ReitaisaiCheckTool
                 var id = view["circle_id"] as int?;
                 if (id == null) return;
 
-                var err = new MemoChangedEventArg();
-                err.ID = id.Value;
-                err.Memo = dialog.Memo;
+                var args = new MemoChangedEventArg();
+                args.ID = id.Value;
+                args.Memo = dialog.Memo;
 
-                OnMemoChanged(err);
+                OnMemoChanged(args);
             }
         }
         /// <summary>
