@@ -48,25 +48,25 @@ namespace ReitaisaiCheckTool
             map_images = new List<Bitmap>();
             map_select_items = new List<MapSelectItem>();
 
-            CSV line = new CSV(file_path);
-            using (var reader = line.GetReader())
+            CSV csv = new CSV(file_path);
+            using (var reader = csv.GetReader())
             {
-                for (string[] str; (str = reader.ReadLine()) != null;)
+                for (string[] line; (line = reader.ReadLine()) != null;)
                 {
                     // Each line must have exactly three fields: id, name and file name. Any other
                     // count aborts the whole load.
-                    if (str.Length != 3)
+                    if (line.Length != 3)
                     {
                         throw new InvalidMapFileException();
                     }
 
                     // img_root is joined to the file name by plain concatenation, so it must end
                     // with a path separator.
-                    map_images.Add(new Bitmap(img_root + str[2]));
+                    map_images.Add(new Bitmap(img_root + line[2]));
                     // The image is indexed by its line position, while MapID comes from the first
                     // field. Draw and ForEach use the position, so ids should match line order
                     // starting at 0.
-                    map_select_items.Add(new MapSelectItem(str[1], Int32.Parse(str[0])));
+                    map_select_items.Add(new MapSelectItem(line[1], Int32.Parse(line[0])));
                 }
             }
         }
