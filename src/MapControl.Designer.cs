@@ -77,7 +77,7 @@ namespace ReitaisaiCheckTool
             this.zoomSelectComboBox1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.zoomSelectComboBox1.Name = "zoomSelectComboBox1";
             this.zoomSelectComboBox1.Size = new System.Drawing.Size(75, 25);
-            this.zoomSelectComboBox1.SelectedIndexChanged += new System.EventHandler(this.toolStripComboBox1_SelectedIndexChanged);
+            this.zoomSelectComboBox1.SelectedIndexChanged += new System.EventHandler(this.zoomSelectComboBox1_SelectedIndexChanged);
             // 
             // toolStripLabel2
             // 

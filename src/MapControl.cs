@@ -141,7 +141,7 @@ namespace ReitaisaiCheckTool
             }
         }
 
-        private void toolStripComboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void zoomSelectComboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
             var combo_item = (ZoomComboItem)this.zoomSelectComboBox1.Items[this.zoomSelectComboBox1.SelectedIndex];
             Scale(combo_item.Zoom);
