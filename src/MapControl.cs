@@ -61,10 +61,7 @@ namespace ReitaisaiCheckTool
         {
             var client_size = panel1.ClientSize;
 
-            double factor = scale;
-            double width = client_size.Width;
-            double height = client_size.Height;
-            var scaledcenter = new Point((int)(new_center.X * factor - width / 2.0), (int)(new_center.Y * factor - height / 2.0));
+            var scaledcenter = new Point((int)(new_center.X * scale - client_size.Width / 2.0), (int)(new_center.Y * scale - client_size.Height / 2.0));
             panel1.AutoScrollPosition = scaledcenter;
         }
         Point GetCenter()
